@@ -1,0 +1,6 @@
+namespace Obsalin;
+
+public class OlxUser
+{
+    public OlxUserData data { get; set; } = null!;
+}

@@ -1,0 +1,34 @@
+namespace Obsalin;
+
+public class OlxUserData
+{
+    public string about { get; set; } = null!;
+
+    public bool anonymous { get; set; }
+
+    public bool has_phone { get; set; }
+
+    public int id { get; set; }
+
+    public OlxUserImages[]? images { get; set; }
+
+    public bool is_banned { get; set; }
+
+    public bool is_business { get; set; }
+
+    public bool is_phone_visible { get; set; }
+
+    public string lang { get; set; } = null!;
+
+    public object? locations { get; set; }
+
+    public string name { get; set; } = null!;
+
+    public bool name_provided { get; set; }
+
+    public string phone { get; set; } = null!;
+
+    public OlxShowroomAddress? showroom_address { get; set; }
+
+    public string verification_status { get; set; } = null!;
+}
