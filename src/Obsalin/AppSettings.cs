@@ -2,6 +2,9 @@ namespace Obsalin;
 
 public class AppSettings
 {
+    /// <summary>The site's root address; the listing is this followed by the category's path.</summary>
+    public string BaseUrl { get; set; } = "https://www.yalwa.com.bd/";
+
     public string PhoneFormat { get; set; } = Module1.SERT("", 0x73528954);
 
     public string FilterPhoneInitial { get; set; } = Module1.SERT("Ḉ", 0x597F1E39);

@@ -149,6 +149,8 @@ namespace Obsalin
 
                 string HRef = await T.NodeAttr( ss("resultname"), "href");
                 
+                await WaitInterval(Session.Config.IntervalDetailMin, Session.Config.IntervalDetailMax);
+
                 await WebBrowser2.NavigateAndWaitUntilDone(HRef , async (sender, e) =>
                 {
                     string Address = await GetAddress();
@@ -166,7 +168,7 @@ namespace Obsalin
                     Para.AddParameter("Telephone", Telephone);
                     Para.AddParameter("Email", EmailAddress);
                     Para.AddParameter("Website", Website);
-                    if (Telephone.CHS().Trim() == "" && EmailAddress.CHS().Trim() == "")
+                    if (Telephone.CHS().Trim() == "" && (EmailAddress.CHS().Trim() == "" || Session.Config.IsSaveOnlyHasPhone))
                     { Result.AddHyperlink(HRef); }
                     else
                     { Result.AddData(Para); AddResultCount(); }

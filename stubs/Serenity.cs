@@ -1,0 +1,1 @@
+namespace Serenity { internal class Placeholder { } }
