@@ -1,18 +1,25 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Obsalin;
 using Xunit;
 
-/// <summary>Loads the plug-in as the host does and pumps its messages on the test's thread.</summary>
+/// <summary>Loads the plug-in as the host does and pumps its messages and continuations on the test's thread.</summary>
 static class Ui
 {
     static Exception failure;
+    static readonly ConcurrentQueue<(SendOrPostCallback, object)> posted = new();
+
+    class Context : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback callback, object state) => posted.Enqueue((callback, state));
+    }
 
     public static AppPlugin Load(string code)
     {
-        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        SynchronizationContext.SetSynchronizationContext(new Context());
         Application.ThreadException += (sender, e) => failure = e.Exception;
         File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, code + "7.session.json"));
         var menu = new Form();
@@ -28,6 +35,7 @@ static class Ui
         {
             Assert.True(DateTime.Now < until, "timed out");
             Application.DoEvents();
+            while (posted.TryDequeue(out var item)) item.Item1(item.Item2);
             Thread.Sleep(5);
             if (failure != null) throw new Exception("UI failure", failure);
         }

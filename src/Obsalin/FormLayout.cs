@@ -14,7 +14,7 @@ internal static class FormLayout
             for (int column = 0; column < cells.Length; column++)
             {
                 if (cells[column] == null) continue;
-                cells[column].Dock = DockStyle.Fill;
+                cells[column].Anchor = AnchorStyles.Left | AnchorStyles.Right;
                 grid.Controls.Add(cells[column], column, row);
             }
         }

@@ -50,7 +50,7 @@ public class FrmWithCallBack : Form
     public string ss(string key)
     {
         Selectors ??= JsonConvert.DeserializeObject<Dictionary<string, string>>(
-            File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(FrmWithCallBack).Assembly.Location), "Selectors.json")));
+            File.ReadAllText(Path.Combine(Path.GetDirectoryName(new Uri(typeof(FrmWithCallBack).Assembly.CodeBase).LocalPath), "Selectors.json")));
         return Selectors[key];
     }
 }
