@@ -107,7 +107,7 @@ public class RunTests
         var file = Path.Combine(Path.GetTempPath(), "obsalin-export.xlsx");
         bridge.ExportToExcel(file);
         Assert.Equal(new[] { "Acme", "Pipe & Co" }, MiniExcel.Query<Lead>(file).Select(lead => lead.Author));
-        var again = new AppPlugin(new Account { Code = "keep", Id = "7" }, null).FrmPlugin;
+        var again = Ui.Load("keep", false).FrmPlugin;
         Assert.Equal(2, again.Result.Datas.Count);
         Assert.NotEmpty(again.Log.Datas);
     }

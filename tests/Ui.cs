@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Obsalin;
@@ -17,11 +19,11 @@ static class Ui
         public override void Post(SendOrPostCallback callback, object state) => posted.Enqueue((callback, state));
     }
 
-    public static AppPlugin Load(string code)
+    public static AppPlugin Load(string code, bool fresh = true)
     {
         SynchronizationContext.SetSynchronizationContext(new Context());
         Application.ThreadException += (sender, e) => failure = e.Exception;
-        File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, code + "7.session.json"));
+        if (fresh) File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, code + "7.session.json"));
         var menu = new Form();
         var plugin = new AppPlugin(new Account { Code = code, Id = "7" }, menu);
         plugin.PluginForm().Show(menu);
@@ -40,4 +42,20 @@ static class Ui
             if (failure != null) throw new Exception("UI failure", failure);
         }
     }
+
+    /// <summary>Acts on the dialog of type T once a modal loop shows it.</summary>
+    public static void OnDialog<T>(Action<T> act) where T : Form
+    {
+        var timer = new System.Windows.Forms.Timer { Interval = 50 };
+        timer.Tick += (sender, e) =>
+        {
+            if (Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible) is not T dialog) return;
+            timer.Dispose();
+            act(dialog);
+        };
+        timer.Start();
+    }
+
+    public static T Field<T>(object owner, string name)
+        => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 }
