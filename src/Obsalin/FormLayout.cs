@@ -15,6 +15,7 @@ internal static class FormLayout
             {
                 if (cells[column] == null) continue;
                 cells[column].Anchor = AnchorStyles.Left | AnchorStyles.Right;
+                if (cells[column] is Label or CheckBox) cells[column].AutoSize = true;
                 grid.Controls.Add(cells[column], column, row);
             }
         }

@@ -43,9 +43,9 @@ namespace Obsalin
             PhoneFormat = new UIComboBox();
             LblFilterPhoneInitial = new UILabel { Text = "Phone initials" };
             FilterPhoneInitial = new UITextBox();
-            FilterPhoneInitialInfo = new UILabel { AutoSize = true };
+            FilterPhoneInitialInfo = new UILabel();
 
-            TabOptions.Controls.Add(FormLayout.Grid(
+            var options = FormLayout.Grid(
                 LblLogin,
                 new Control[] { LblUsername, Username },
                 new Control[] { LblPassword, Password },
@@ -55,12 +55,17 @@ namespace Obsalin
                 new Control[] { LblIntervalList, IntervalListMin, uiLabel11, IntervalListMax, LblSecond1 },
                 new Control[] { LblIntervalNextPage, IntervalNextPageMin, uiLabel7, IntervalNextPageMax, LblSecond2 },
                 new Control[] { LblIntervalDetail, IntervalDetailMin, uiLabel1, IntervalDetailMax, LblSecond3 },
-                new Control[] { null, BtnReset }));
-            TabFilters.Controls.Add(FormLayout.Grid(
+                new Control[] { null, BtnReset });
+            options.SetColumnSpan(IsSaveOnlyHasPhone, 4);
+            TabOptions.Controls.Add(options);
+            var filters = FormLayout.Grid(
                 new Control[] { LblFilterUrls, FilterUrls },
                 new Control[] { LblPhoneFormat, PhoneFormat },
                 new Control[] { LblFilterPhoneInitial, FilterPhoneInitial },
-                new Control[] { null, FilterPhoneInitialInfo }));
+                new Control[] { null, FilterPhoneInitialInfo });
+            foreach (Control wide in new Control[] { FilterUrls, PhoneFormat, FilterPhoneInitial, FilterPhoneInitialInfo })
+                filters.SetColumnSpan(wide, 4);
+            TabFilters.Controls.Add(filters);
             Tab1.TabPages.AddRange(new[] { TabOptions, TabFilters });
             Controls.Add(Tab1);
             Tab1.BringToFront();
