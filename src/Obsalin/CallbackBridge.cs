@@ -23,6 +23,7 @@ public partial class CallbackBridge : FrmWithCallBack
         });
         Category.SelectedIndex = Math.Max(0, Category.FindStringExact(Session.Category));
         LimitResults.Value = Session.TargetLimit;
+        BtnExportToExcel.Visible = Result.Datas.Count > 0;
         TranslateForm();
         App.TranslateForms.Add(this);
     }
