@@ -44,7 +44,7 @@ namespace WebView2.DevTools.Dom
             var doc = new HtmlDocument();
             doc.LoadHtml(html);
             body = doc.DocumentNode.SelectSingleNode("//body") ?? doc.DocumentNode;
-            Text = URI + "\r\n\r\n" + HtmlEntity.DeEntitize(body.InnerText).Trim();
+            Text = URI + "\r\n\r\n" + HtmlElement.TextOf(body);
             await done(this, EventArgs.Empty);
         }
 
@@ -64,9 +64,11 @@ namespace WebView2.DevTools.Dom
             => Task.FromResult((from.SelectNodes(xpath) ?? Enumerable.Empty<HtmlNode>()).Select(n => new HtmlElement(view) { node = n }).ToList());
 
         public Task<List<HtmlElement>> GetElementsByXPath(string xpath) => Select(view, node, xpath);
-        public Task<string> InnerText() => Task.FromResult(HtmlEntity.DeEntitize(node.InnerText).Trim());
+        internal static string TextOf(HtmlNode node) => node == null ? "" : HtmlEntity.DeEntitize(node.InnerText).Trim();
+
+        public Task<string> InnerText() => Task.FromResult(TextOf(node));
         public Task<string> OuterHtml() => Task.FromResult(node.OuterHtml);
-        public Task<string> NodeText(string xpath) => Task.FromResult(HtmlEntity.DeEntitize(node.SelectSingleNode(xpath)?.InnerText ?? "").Trim());
+        public Task<string> NodeText(string xpath) => Task.FromResult(TextOf(node.SelectSingleNode(xpath)));
         public Task<string> NodeAttr(string xpath, string name) => Task.FromResult(node.SelectSingleNode(xpath)?.GetAttributeValue(name, "") ?? "");
     }
 }

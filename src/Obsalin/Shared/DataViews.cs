@@ -15,7 +15,7 @@ public class DataView<T> : Panel
     public DataView()
     {
         Controls.Add(Grid);
-        Grid.DataBindingComplete += (sender, e) => Translate();
+        Grid.ColumnAdded += (sender, e) => Translate(e.Column);
         Datas = new List<T>();
     }
 
@@ -30,9 +30,11 @@ public class DataView<T> : Panel
     /// <summary>Column headers from the translation of the same name, where there is one.</summary>
     public void Translate()
     {
-        foreach (DataGridViewColumn column in Grid.Columns)
-            column.HeaderText = typeof(TranslationStrings).GetProperty(column.Name)?.GetValue(TranslationStrings.Current) as string ?? column.Name;
+        foreach (DataGridViewColumn column in Grid.Columns) Translate(column);
     }
+
+    static void Translate(DataGridViewColumn column)
+        => column.HeaderText = typeof(TranslationStrings).GetProperty(column.Name)?.GetValue(TranslationStrings.Current) as string ?? column.Name;
 }
 
 public class LogView : DataView<Log>
