@@ -7,7 +7,7 @@ using Xunit;
 
 public class RunTests
 {
-    /// <summary>A two-page listing on this machine: a result with telephone and e-mail, one with neither, one with e-mail only.</summary>
+    /// <summary>A two-page listing on this machine: a result with telephone and e-mail, one with neither, one with e-mail only; short.html links to a page that has no results.</summary>
     static string Site()
     {
         var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "obsalin-site")).FullName;
@@ -16,6 +16,7 @@ public class RunTests
         void Page(string name, string html) => File.WriteAllText(Path.Combine(dir, name), html);
         Page("list1.html", List(Item("Acme", "Builders", "d1.html") + Item("Quiet", "Builders", "d2.html"), "<a rel='next' href='list2.html'>2</a>"));
         Page("list2.html", List(Item("Pipe &amp; Co", "Plumbers", "d3.html"), ""));
+        Page("short.html", List(Item("Acme", "Builders", "d1.html"), "<a rel='next' href='none.html'>2</a>"));
         Page("d1.html", "<body><p itemprop='address'>1 Road</p><p itemprop='telephone'>+880 111</p><a href='mailto:a@acme.bd'>a@acme.bd</a></body>");
         Page("d2.html", "<body><p itemprop='address'>2 Road</p></body>");
         Page("d3.html", "<body><a href='mailto:p@pipe.bd'>p@pipe.bd</a></body>");
@@ -97,6 +98,19 @@ public class RunTests
         plugin.Stop();
         Ui.Pump(() => !bridge.Session.IsProcessing);
         Assert.True(bridge.IsDisposed);
+    }
+
+    [Fact]
+    public void EmptyNextPageWaitsUntilStopped()
+    {
+        var bridge = Load("empty", config => config.BaseUrl = config.BaseUrl.Replace("list1", "short")).FrmPlugin;
+        bridge.BtnProses.PerformClick();
+        var until = DateTime.Now.AddSeconds(2);
+        Ui.Pump(() => DateTime.Now > until);
+        Assert.Contains(bridge.Log.Datas, log => log.Message.StartsWith("Page 2"));
+        bridge.BtnProses.PerformClick();
+        Ui.Pump(() => !bridge.Session.IsProcessing);
+        Assert.Single(bridge.Result.Datas);
     }
 
     [Fact]

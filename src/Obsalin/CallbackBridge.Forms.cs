@@ -121,8 +121,8 @@ namespace Obsalin
             }
             else
             {
-                while (fParent.ListHtml.Count == 0)
-                    Thread.Sleep(200);
+                while (fParent.ListHtml.Count == 0 && ListenToProses)
+                    await Task.Delay(200);
 
                 ListResult = fParent.ListHtml
                                 .Select(s => new HtmlElement(WebBrowser2.WebView) { InnerHtml = s })
