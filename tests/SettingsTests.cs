@@ -51,7 +51,10 @@ public class SettingsTests
         Assert.StartsWith("17(())\r18((", Ui.Field<Label>(dialog, "FilterPhoneInitialInfo").Text);
 
         Box("IntervalDetailMax").Text = "x";
+        string warned = null;
+        Ui.OnDialog<Form>(box => { warned = box.Text; box.Close(); });
         Ui.Field<Button>(dialog, "btnOK").PerformClick();
+        Assert.Equal((dialog.Text, DialogResult.None), (warned, dialog.DialogResult));
         Assert.Contains("OnClickOK step=3", File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "debug.log")));
         dialog.Close();
     }

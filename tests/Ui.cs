@@ -43,13 +43,13 @@ static class Ui
         }
     }
 
-    /// <summary>Acts on the dialog of type T once a modal loop shows it.</summary>
+    /// <summary>Acts on the newest dialog of type T once a modal loop shows it.</summary>
     public static void OnDialog<T>(Action<T> act) where T : Form
     {
         var timer = new System.Windows.Forms.Timer { Interval = 50 };
         timer.Tick += (sender, e) =>
         {
-            if (Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible) is not T dialog) return;
+            if (Application.OpenForms.OfType<T>().LastOrDefault(form => form.Visible) is not T dialog) return;
             timer.Dispose();
             act(dialog);
         };

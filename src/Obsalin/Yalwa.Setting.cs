@@ -138,11 +138,13 @@ namespace Obsalin
 
                 Session.Config.FilterUrls = FilterUrls.Text;
 
-                Session.LastUpdate = DateTime.Now;
+                Session.LastUpdate = DateTime.UtcNow;
             }
             catch (Exception ex)
             {
                 App.Debug($"OnClickOK step={step}: {ex.Message}", "FrmYalwaComBd");
+                DialogResult = DialogResult.None;
+                MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 
