@@ -183,7 +183,7 @@ public partial class CallbackBridge : FrmWithCallBack
         BtnExportToExcel.Visible = Result.Datas.Count > 0;
         timerSaveSetting.Enabled = false;
         timerSaveToDb.Enabled = false;
-        Session.LastUpdate = DateTime.Now;
+        Session.LastUpdate = DateTime.UtcNow;
         SaveSession(false);
     }
 
