@@ -16,8 +16,8 @@ namespace Obsalin
         {
             Account = account;
             // Built before FrmTemplate because the template constructor takes this bridge.
-            FrmPlugin = new CallbackBridge(account, (dynamic)frmMenu);
-            FrmTemplate = new FrmTemplate(account, (dynamic)frmMenu, FrmPlugin);
+            FrmPlugin = new CallbackBridge(account, frmMenu);
+            FrmTemplate = new FrmTemplate(account, frmMenu, FrmPlugin);
         }
 
         public string Name()
