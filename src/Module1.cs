@@ -8,49 +8,41 @@ internal class Module1
     /// </summary>
     public static string XorWithKeyB(string text, string key)
     {
-        System.Text.StringBuilder e = new System.Text.StringBuilder();
+        System.Text.StringBuilder result = new System.Text.StringBuilder();
 
         for (int n = 0; n < text.Length; n++)
         {
-            char qa = text[n];
-            int s = n % key.Length;
-            uint x = key[s];
-            e.Append((char)(qa ^ x));
+            result.Append((char)(text[n] ^ key[n % key.Length]));
         }
-        return e.ToString();
+        return result.ToString();
     }
 
     public static string XorWithKeyA(string text, string key)
     {
-        System.Text.StringBuilder e = new System.Text.StringBuilder();
+        System.Text.StringBuilder result = new System.Text.StringBuilder();
 
         for (int n = 0; n < text.Length; n++)
         {
-            char qa = text[n];
-            int s = n % key.Length;
-            uint x = key[s];
-            e.Append((char)(qa ^ x));
+            result.Append((char)(text[n] ^ key[n % key.Length]));
         }
-        return e.ToString();
+        return result.ToString();
     }
 
     /// <summary>
     /// Returns null unless called from this same assembly.
     /// </summary>
-    public static string SERT(string e, int n)
+    public static string SERT(string text, int key)
     {
         if (Assembly.GetExecutingAssembly().FullName == Assembly.GetCallingAssembly().FullName)
         {
-            System.Text.StringBuilder s = new System.Text.StringBuilder();
-            string x = e;
-            for (int @as = 0; @as < x.Length; @as++)
+            System.Text.StringBuilder result = new System.Text.StringBuilder();
+            for (int n = 0; n < text.Length; n++)
             {
-                char by = x[@as];
-                // The char-to-int XOR is cast back to char, so only the low 16 bits of n take
+                // The char-to-int XOR is cast back to char, so only the low 16 bits of key take
                 // effect.
-                s.Append((char)(by ^ n));
+                result.Append((char)(text[n] ^ key));
             }
-            return s.ToString();
+            return result.ToString();
         }
         return null;
     }
