@@ -39,7 +39,7 @@ public partial class CallbackBridge : FrmWithCallBack
         Progres.Maximum = Session.TargetLimit;
         InitFilterUrls();
         await OpenListing(Session.Config.BaseUrl + GetCategoryId(Session.Category));
-        ApplyIdleLayout();
+        ApplyRunningLayout();
     }
 
     /// <summary>Loads a listing page, keeps its results' HTML and the address of the page after it.</summary>
@@ -70,7 +70,7 @@ public partial class CallbackBridge : FrmWithCallBack
         else
         {
             AddLog($"Finished: {Session.JmlInsert} results");
-            ApplyRunningLayout();
+            ApplyIdleLayout();
         }
     }
 
@@ -163,7 +163,7 @@ public partial class CallbackBridge : FrmWithCallBack
         }
     }
 
-	private void ApplyRunningLayout()
+	private void ApplyIdleLayout()
     {
         Session.IsProcessing = false;
         Session.IsStopScroll = true;
@@ -196,7 +196,7 @@ public partial class CallbackBridge : FrmWithCallBack
     private void AdvanceProgress()
         => Progres.Value += 1;
 
-    private void ApplyIdleLayout()
+    private void ApplyRunningLayout()
     {
         BtnContinue.Visible = false;
         if (Session.LastProcess == Module1.SERT("", 1683128949))
