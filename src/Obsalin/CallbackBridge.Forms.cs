@@ -130,24 +130,24 @@ namespace Obsalin
 
             }
 
-            foreach (HtmlElement T in ListResult)
+            foreach (HtmlElement item in ListResult)
             {
                 if (!ListenToProses) { break; }
 
                 string GroupName = "";
-                foreach (HtmlElement HED in await T.GetElementsByXPath(ss("Groupname")))
+                foreach (HtmlElement group in await item.GetElementsByXPath(ss("Groupname")))
                 {
-                    GroupName += await HED.InnerText() + "\r\n";
+                    GroupName += await group.InnerText() + "\r\n";
                 }
 
 
-                string resultname = await T.NodeText(ss("resultname"));
+                string resultname = await item.NodeText(ss("resultname"));
 
                 HandleHTMLElementAgain(ref ResultName , ref ParentName , ref resultname , ref GroupName);
 
                 AxParameterList Para = new AxParameterList();
 
-                string HRef = await T.NodeAttr( ss("resultname"), "href");
+                string HRef = await item.NodeAttr( ss("resultname"), "href");
                 
                 await WaitInterval(Session.Config.IntervalDetailMin, Session.Config.IntervalDetailMax);
 
