@@ -143,7 +143,7 @@ namespace Obsalin
 
                 string resultname = await item.NodeText(ss("resultname"));
 
-                HandleHTMLElementAgain(ref ResultName , ref ParentName , ref resultname , ref GroupName);
+                SetResultNames(ref ResultName , ref ParentName , ref resultname , ref GroupName);
 
                 AxParameterList Para = new AxParameterList();
 

@@ -74,7 +74,7 @@ public partial class CallbackBridge : FrmWithCallBack
         }
     }
 
-    void HandleHTMLElementAgain(ref string resultName, ref string parentName, ref string name, ref string groupName)
+    void SetResultNames(ref string resultName, ref string parentName, ref string name, ref string groupName)
     {
         resultName = name.Trim();
         parentName = Session.Category;
