@@ -9,7 +9,7 @@ namespace Obsalin
     public partial class FrmYalwaComBdSetting : UIEditForm
     {
         AppSession Session;
-        bool SdhInit = false;
+        bool Initialized = false;
 
         private IContainer components = null;
         private UITabControl Tab1;
@@ -66,7 +66,7 @@ namespace Obsalin
         {
             Session.Config.PhoneFormat = PhoneFormat.Text;
 
-            if (SdhInit) SetFilterPhoneInitial();
+            if (Initialized) SetFilterPhoneInitial();
         }
 
 
@@ -74,7 +74,7 @@ namespace Obsalin
         {
             SetCfg(Session.Config);
 
-            SdhInit = true;
+            Initialized = true;
             SetFilterPhoneInitial();
         }
 
@@ -150,7 +150,7 @@ namespace Obsalin
 
         private void FilterPhoneInitial_TextChanged(object sender, EventArgs e)
         {
-            if (SdhInit) SetFilterPhoneInitial();
+            if (Initialized) SetFilterPhoneInitial();
         }
 
         public void SetCfg(AppSettings cfg)
